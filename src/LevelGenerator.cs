@@ -512,6 +512,20 @@ public class LevelGenerator : MonoBehaviour
 
     private void OnDrawGizmos()
     {
+        if (CreateLevelsNOW)
+        {
+            CreateLevelsNOW = false;
+            if (resetAll)
+            {
+                Reset();
+            }
+            else
+            {
+                GetParents();
+            }
+            Generate();
+            SetObjectsInactive();
+        }
     }
 
     private enum GeneralBehavior

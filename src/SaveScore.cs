@@ -295,6 +295,7 @@ public class SaveScore : Singleton<SaveScore>
         //SAVE TIMES USED SKIP
         PlayerPrefs.SetInt("TotalCarCrash", TotalCarCrash);
         PlayerPrefs.SetInt ("TotalUsedLevelSkip", TotalSkipLevelUsed);
+        PlayerPrefs.SetInt("Bought_SkipLevel", Bought_SkipLevel);
         // Stores today's day of the year under several keys for daily tracking.
         PlayerPrefs.SetInt("LastDayOfSpin", DateTime.Now.DayOfYear);
 
