@@ -18,16 +18,20 @@ public static class Constants
     public const int GAME_LEVEL_4_SCENE_NUMBER = -1;
     #endregion
     #region Customization
+    /// <summary>
+    /// Cars, paint and decals are sold. There are no wheels, wheel colours, glass or neon to buy, so
+    /// any selection of those passes CustomizationManager.CheckCorrect.
+    /// </summary>
     public const int CARS_AVAILABLE_AMOUNT = 3;
     public const int PAINT_AVAILABLE_AMOUNT = 8;
     /// <summary>
     /// Not above PAINT_AVAILABLE_AMOUNT: the decal purchases are sized by the paint amount.
     /// </summary>
     public const int DECAL_AVAILABLE_AMOUNT = 4;
-    public const int WHEELS_AVAILABLE_AMOUNT = 6;
-    public const int WHEELS_COLOR_AVAILABLE_AMOUNT = 8;
-    public const int GLASS_AVAILABLE_AMOUNT = 4;
-    public const int NEON_AVAILABLE_AMOUNT = 4;
+    public const int WHEELS_AVAILABLE_AMOUNT = 0;
+    public const int WHEELS_COLOR_AVAILABLE_AMOUNT = 0;
+    public const int GLASS_AVAILABLE_AMOUNT = 0;
+    public const int NEON_AVAILABLE_AMOUNT = 0;
     #endregion
 
     public const bool USE_GOOGLE_SERVICES = true;
