@@ -266,8 +266,8 @@ public class SaveScore : Singleton<SaveScore>
         TotalCarCrash = 0;
         PlayArea = 0;
 
-        MusicVolume = 1;
-        SoundEffectsVolume = 1;
+        musicVolume = 1;
+        soundEffectsVolume = 1;
 
         FirstTimePlaying = false;
 
@@ -296,6 +296,8 @@ public class SaveScore : Singleton<SaveScore>
         PlayerPrefs.SetInt("TotalCarCrash", TotalCarCrash);
         PlayerPrefs.SetInt ("TotalUsedLevelSkip", TotalSkipLevelUsed);
         PlayerPrefs.SetInt("Bought_SkipLevel", Bought_SkipLevel);
+        PlayerPrefs.SetInt("MusicVolume", MusicVolume);
+        PlayerPrefs.SetInt("SoundVolume", SoundEffectsVolume);
         // Stores today's day of the year under several keys for daily tracking.
         PlayerPrefs.SetInt("LastDayOfSpin", DateTime.Now.DayOfYear);
 

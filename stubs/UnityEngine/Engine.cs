@@ -46,6 +46,7 @@ namespace UnityEngine
             levelToLoad = -1;
             pendingDestroy.Clear();
             Time.time = 0f;
+            Application.QuitRequested = false;
             Input.Clear();
             Unibiller.Clear();
             SupersonicEvents.Clear();

@@ -74,7 +74,7 @@ namespace UnityEngine
     {
         /// <summary>The URLs opened, kept for the host.</summary>
         public static readonly List<string> OpenedURLs = new List<string>();
-        public static bool QuitRequested { get; private set; }
+        public static bool QuitRequested { get; internal set; }
 
         public static int loadedLevel { get; internal set; }
         public static int levelCount { get { return Engine.SceneCount; } }
