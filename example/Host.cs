@@ -35,9 +35,9 @@ public static class Host
         switch (words[0])
         {
             case "click": Click(rest); break;
-            case "down": Pointer(words); Input.PressMouse(); Frames(1); break;
-            case "drag": Pointer(words); Frames(1); break;
-            case "up": Input.ReleaseMouse(); Frames(1); break;
+            case "down": Pointer(At(words), TouchPhase.Began); Input.PressMouse(); Frames(1); break;
+            case "drag": Pointer(At(words), TouchPhase.Moved); Frames(1); break;
+            case "up": Pointer(Input.mousePosition, TouchPhase.Ended); Input.ReleaseMouse(); Frames(1); break;
             case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest)); Frames(1); break;
             case "wait": Wait(Number(words[1])); break;
             case "car": MoveCar(words); break;
@@ -86,10 +86,14 @@ public static class Host
     #region private methods
     private static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
 
-    private static void Pointer(string[] words)
+    /// <summary>The pointer of a touch screen: the touch and the mouse it stands for.</summary>
+    private static void Pointer(Vector3 position, TouchPhase phase)
     {
-        Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0f);
+        Input.mousePosition = position;
+        Input.touches = new[] { new Touch { position = position, phase = phase } };
     }
+
+    private static Vector3 At(string[] words) { return new Vector3(Number(words[1]), Number(words[2]), 0f); }
 
     private static void MoveCar(string[] words)
     {

@@ -275,7 +275,7 @@ public static class Scenes
         HUD_CameraScript hud = Add<HUD_CameraScript>(root);
         hud.StartCamPosition = new Vector3(10f, 180f, 0f);
         LoadingScreenAndMoney(root);
-        GameObject wheel = Ui("SteeringWheel", root, false);
+        GameObject wheel = Obj("SteeringWheel", root, new Vector3(-440f, UI_HEIGHT - 200f, 0f));
         Box(wheel, new Vector3(240f, 240f, 10f));
         Add<UISprite>(wheel);
         Set(Add<NGUI_Steering>(wheel), "uiRootCamera", GameObject.Find("UICamera").camera);

@@ -30,7 +30,10 @@ public class UIInput : MonoBehaviour
     public string value = string.Empty;
 }
 
-/// <summary>NGUI's event camera: on the object with the UI's Camera.</summary>
+/// <summary>
+/// NGUI's event camera: on the object with the UI's Camera. It sends its events after every
+/// script's Update, so they see this frame's pointer.
+/// </summary>
 public class UICamera : MonoBehaviour
 {
     private GameObject pressed;
@@ -42,7 +45,7 @@ public class UICamera : MonoBehaviour
         return Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out hit) ? hit.collider.gameObject : null;
     }
 
-    private void Update()
+    private void LateUpdate()
     {
         if (Input.GetMouseButtonDown(0))
         {

@@ -202,6 +202,7 @@ namespace UnityEngine
                 copy.components.Add(cc);
                 map[c] = cc;
                 copies.Add(new KeyValuePair<Component, Component>(c, cc));
+                pendingAwake.Add(cc);
             }
             foreach (Transform child in original.transform.children)
             {

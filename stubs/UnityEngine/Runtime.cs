@@ -48,7 +48,22 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
         public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
-        internal static void EndFrame() { mouseDown = false; mouseUp = false; keysDown.Clear(); }
+        /// <summary>A touch that began or moved stays, stationary; one that ended is gone.</summary>
+        internal static void EndFrame()
+        {
+            mouseDown = false;
+            mouseUp = false;
+            keysDown.Clear();
+            List<Touch> staying = new List<Touch>();
+            foreach (Touch touch in touches)
+            {
+                if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) continue;
+                Touch stationary = touch;
+                stationary.phase = TouchPhase.Stationary;
+                staying.Add(stationary);
+            }
+            touches = staying.ToArray();
+        }
 
         internal static void Clear()
         {
