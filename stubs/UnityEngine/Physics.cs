@@ -9,7 +9,7 @@ namespace UnityEngine
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
     [Flags]
-    public enum RigidbodyConstraints { None = 0, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+    public enum RigidbodyConstraints { None = 0, FreezePosition = 14, FreezeAll = 126 }
 
     public struct Ray
     {
@@ -27,7 +27,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider;
-        public Vector3 relativeVelocity;
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
     }
@@ -73,7 +72,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public float mass = 1f;
         public bool useGravity = true;
-        public bool isKinematic;
         public RigidbodyConstraints constraints;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
@@ -113,7 +111,7 @@ namespace UnityEngine
                 Rigidbody rb = go.GetComponent<Rigidbody>();
                 if (rb == null || !Live(rb)) continue;
                 bodies.Add(rb);
-                if (!rb.isKinematic && (rb.constraints & RigidbodyConstraints.FreezePosition) == 0) rb.transform.position += rb.velocity * dt;
+                if ((rb.constraints & RigidbodyConstraints.FreezePosition) == 0) rb.transform.position += rb.velocity * dt;
             }
             HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
             foreach (Rigidbody rb in bodies)
@@ -135,9 +133,7 @@ namespace UnityEngine
                         }
                         else if (first)
                         {
-                            Both(rb.gameObject, own, other, "OnCollisionEnter",
-                                new Collision { collider = other, relativeVelocity = rb.velocity },
-                                new Collision { collider = own, relativeVelocity = -rb.velocity });
+                            Both(rb.gameObject, own, other, "OnCollisionEnter", new Collision { collider = other }, new Collision { collider = own });
                         }
                     }
                 }

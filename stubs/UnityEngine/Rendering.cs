@@ -81,7 +81,6 @@ namespace UnityEngine
         internal static readonly List<KeyValuePair<Rect, Matrix4x4>> drawn = new List<KeyValuePair<Rect, Matrix4x4>>();
 
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
-        public static int DrawnCount { get { return drawn.Count; } }
 
         public static void DrawTexture(Rect position, Texture image) { drawn.Add(new KeyValuePair<Rect, Matrix4x4>(position, matrix)); }
     }
