@@ -126,7 +126,7 @@ public static class Host
         }
         else
         {
-            Engine.Say(name + ": at " + target.transform.position + ", facing " + target.transform.eulerAngles.y.ToString("F0", CultureInfo.InvariantCulture));
+            Engine.Say(name + ": at " + target.transform.position + ", turned " + target.transform.eulerAngles);
         }
     }
     #endregion

@@ -28,7 +28,7 @@ public class GarageTests
         Assert.Equal(1, PlayerPrefs.GetInt("Bought_Car_1"));
         Assert.False(GameObject.Find("IconSlot_2").transform.Find("Locked").gameObject.activeSelf);
         Assert.True(Play.Shown("SpecialOffer"));
-        Assert.True(Analytics.gua.Hits.Contains("Boughtcar/Body_1//-1"));
+        Assert.Contains("Boughtcar/Body_1//-1", Analytics.gua.Hits);
 
         Play.Lines("click OfferBG");
         Assert.True(Play.Said("purchase asked: pack_9, answered unpaid"));
