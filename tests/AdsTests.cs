@@ -36,17 +36,6 @@ public class AdsTests
     }
 
     [Fact]
-    public void AFinishedLevelShowsAnAd()
-    {
-        Play.FirstLaunch();
-        Play.Level(0, 1);
-        Engine.Printed.Clear();
-        Play.ParkIn(1);
-        Play.ParkIn(2);
-        Assert.True(Play.Said("ad: AppLovin interstitial shown"));
-    }
-
-    [Fact]
     public void TheOfferWallAndTheRewardedVideoCreditGold()
     {
         Play.FirstLaunch();

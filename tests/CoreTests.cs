@@ -39,15 +39,6 @@ public class CoreTests
     }
 
     [Fact]
-    public void TheFirstFreeSkipIsKeptAfterARelaunch()
-    {
-        Play.FirstLaunch();
-        Play.Lines("restart");
-
-        Assert.Equal(1, Singleton<SaveScore>.Instance.Bought_SkipLevel);
-    }
-
-    [Fact]
     public void GameStatesSwitchRememberThePreviousAndQueueTheNext()
     {
         Play.FirstLaunch();

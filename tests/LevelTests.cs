@@ -40,6 +40,7 @@ public class LevelTests
         Assert.True(Play.Shown("LevelFinishScreen"));
         Assert.Equal(Vector3.zero, Play.Car.rigidbody.velocity);
         Assert.False(Play.Car.GetComponent<CarUserControl>().enabled);
+        Assert.True(Play.Said("ad: AppLovin interstitial shown"));
     }
 
     [Fact]
