@@ -107,27 +107,28 @@ public abstract class BaseParkingLevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The car stands in a spot: taken when it is the spot's turn, the car is stopped and, where
-    /// the spot asks, faces the spot's way.
+    /// Something stands in a spot: taken when it is the car, the spot's turn has come, the car is
+    /// stopped and, where the spot asks, faces the spot's way.
     /// </summary>
-    public void CarInParkingSpot(ParkingSpotTrigger _trigger, Rigidbody _car)
+    public void CarInParkingSpot(ParkingSpotTrigger _trigger, Collider _other)
     {
+        Rigidbody car = CarBody(_other);
         Level level = GetLevel();
-        if (ended || level == null || level.GetParkingSpotGameObject(TimesParked) != _trigger.gameObject)
+        if (car == null || ended || level == null || level.GetParkingSpotGameObject(TimesParked) != _trigger.gameObject)
         {
             return;
         }
-        if (_car.velocity.magnitude > StoppedSpeed)
+        if (car.velocity.magnitude > StoppedSpeed)
         {
             return;
         }
         if (_trigger.CarShouldBeFacingTheSameDirection &&
-            !UtilityFunctions.RoughlyEqualRotations(_car.transform.eulerAngles, _trigger.transform.eulerAngles, FacingTolerance, false, true, false))
+            !UtilityFunctions.RoughlyEqualRotations(car.transform.eulerAngles, _trigger.transform.eulerAngles, FacingTolerance, false, true, false))
         {
             return;
         }
         ParkingSpot spot = level.TheParkingSpots[TimesParked];
-        SpotReached(spot, _car);
+        SpotReached(spot, car);
         points += spot.Points;
         Singleton<SaveScore>.Instance.current_score = points;
         TimesParked++;
@@ -141,9 +142,9 @@ public abstract class BaseParkingLevelManager : MonoBehaviour
         }
     }
 
-    public void StarCollected(GameObject _star)
+    public void StarCollected(GameObject _star, Collider _other)
     {
-        if (!ended)
+        if (!ended && CarBody(_other) != null)
         {
             Singleton<SaveScore>.Instance.AddStar(1);
             _star.SetActive(false);
@@ -173,6 +174,15 @@ public abstract class BaseParkingLevelManager : MonoBehaviour
     }
     #endregion
     #region private methods
+    /// <summary>
+    /// The rigidbody of the player's car when the collider is part of it, else null.
+    /// </summary>
+    private static Rigidbody CarBody(Collider _other)
+    {
+        Rigidbody body = _other.attachedRigidbody;
+        return body != null && body.GetComponent<CarUserControl>() != null ? body : null;
+    }
+
     /// <summary>
     /// What happens with the spot's interactive objects when the car is taken there.
     /// </summary>
@@ -213,11 +223,11 @@ public abstract class BaseParkingLevelManager : MonoBehaviour
     {
         ended = true;
         Singleton<GameManager>.Instance.SwitchToSelectedGameState(_state);
-        GameObject car = GameObject.Find("Car");
-        if (car != null && car.GetComponent<MainCarScript>() != null)
+        MainCarScript car = FindObjectOfType<MainCarScript>();
+        if (car != null)
         {
-            car.GetComponent<MainCarScript>().CarRigidBody.velocity = Vector3.zero;
-            car.GetComponent<MainCarScript>().CarFunction(false);
+            car.CarRigidBody.velocity = Vector3.zero;
+            car.CarFunction(false);
         }
         LevelComplete levelComplete = FindObjectOfType<LevelComplete>();
         if (levelComplete != null)

@@ -20,7 +20,6 @@ public class HUD_CameraScript : MonoBehaviour
     public PauseMenuScript ThePauseMenu;
 
     private MainCarScript theCar;
-    private CarController theCarController;
     #endregion
     #region Core Methods {virtual/override optional - not used or only partly used in every class}
     private void Update()
@@ -36,7 +35,6 @@ public class HUD_CameraScript : MonoBehaviour
     public void SetTarget(MainCarScript _car, CarController _carController)
     {
         theCar = _car;
-        theCarController = _carController;
     }
 
     /// <summary>

@@ -12,10 +12,9 @@ public class ParkingSpotTrigger : MonoBehaviour
     #region Core Methods {virtual/override optional - not used or only partly used in every class}
     private void OnTriggerStay(Collider _other)
     {
-        Rigidbody body = _other.attachedRigidbody;
-        if (theLevelManager != null && body != null && body.GetComponent<CarUserControl>() != null)
+        if (theLevelManager != null)
         {
-            theLevelManager.CarInParkingSpot(this, body);
+            theLevelManager.CarInParkingSpot(this, _other);
         }
     }
     #endregion

@@ -11,10 +11,9 @@ public class StarTrigger : MonoBehaviour
     #region Core Methods {virtual/override optional - not used or only partly used in every class}
     private void OnTriggerEnter(Collider _other)
     {
-        Rigidbody body = _other.attachedRigidbody;
-        if (theLevelManager != null && body != null && body.GetComponent<CarUserControl>() != null)
+        if (theLevelManager != null)
         {
-            theLevelManager.StarCollected(gameObject);
+            theLevelManager.StarCollected(gameObject, _other);
         }
     }
     #endregion

@@ -283,11 +283,13 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Sends a message to every enabled script of an object (physics messages).</summary>
-        internal static void Send(GameObject go, string message, object arg)
+        /// <summary>Sends a message to every enabled script of an object; whether one received it.</summary>
+        internal static bool Send(GameObject go, string message, object arg)
         {
+            bool received = false;
             foreach (Component c in go.components.ToArray())
-                if (c is MonoBehaviour mb && IsLive(mb)) Call(mb, message, arg);
+                if (c is MonoBehaviour mb && IsLive(mb)) received |= Call(mb, message, arg);
+            return received;
         }
 
         /// <summary>Calls a method by name, private ones too; an exception is logged, as in Unity.</summary>

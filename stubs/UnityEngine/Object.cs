@@ -148,10 +148,7 @@ namespace UnityEngine
         /// <summary>Calls the named method on every enabled script of this object.</summary>
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
-            bool received = false;
-            foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour mb && Engine.IsLive(mb)) received |= Engine.Call(mb, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
         }
     }
