@@ -13,7 +13,8 @@ public class GoogleScript : MonoBehaviour
     public const string LEADERBOARD_TOTAL_SCORE = "leaderboard_total_score";
 
     /// <summary>
-    /// Set when the game is complete: the next CheckAchievements sends the score, once.
+    /// Set when the game is complete: from then on each CheckAchievements sends the score, so the
+    /// check after the last level's score is saved sends the full total.
     /// </summary>
     public bool SendScore;
     #endregion
@@ -55,7 +56,6 @@ public class GoogleScript : MonoBehaviour
                 total += score;
             }
             Social.ReportScore(total, LEADERBOARD_TOTAL_SCORE, null);
-            SendScore = false;
         }
     }
     #endregion

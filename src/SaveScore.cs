@@ -242,11 +242,7 @@ public class SaveScore : Singleton<SaveScore>
             }
         }
 
-        AskForRating = false;
-
-        PlayerPrefs.SetInt("LikedOnFacebook", 0);
-        PlayerPrefs.SetInt("FirstPlay", 1);
-        PlayerPrefs.SetInt("StarsCollectedForFreeSpin", 0);
+        askForRating = false;
 
         money = 0;
         disableAds = false;
@@ -262,7 +258,7 @@ public class SaveScore : Singleton<SaveScore>
 
         TutorialFinished = false;
         FirstSpend = false;
-        TotalSkipLevelUsed = 0;
+        totalSkipLevelUsed = 0;
         TotalCarCrash = 0;
         PlayArea = 0;
 
@@ -294,7 +290,7 @@ public class SaveScore : Singleton<SaveScore>
         PlayerPrefs.SetInt("FirstSpend", FirstSpend ? 1 : 0);
         //SAVE TIMES USED SKIP
         PlayerPrefs.SetInt("TotalCarCrash", TotalCarCrash);
-        PlayerPrefs.SetInt ("TotalUsedLevelSkip", TotalSkipLevelUsed);
+        PlayerPrefs.SetInt ("TotalSkipLevelUsed", TotalSkipLevelUsed);
         PlayerPrefs.SetInt("Bought_SkipLevel", Bought_SkipLevel);
         PlayerPrefs.SetInt("MusicVolume", MusicVolume);
         PlayerPrefs.SetInt("SoundVolume", SoundEffectsVolume);
@@ -327,6 +323,10 @@ public class SaveScore : Singleton<SaveScore>
         PlayerPrefs.DeleteAll();
 
         reset_variables();
+
+        PlayerPrefs.SetInt("LikedOnFacebook", 0);
+        PlayerPrefs.SetInt("FirstPlay", 1);
+        PlayerPrefs.SetInt("StarsCollectedForFreeSpin", 0);
 
         CustomizationManager.Instance.Reset();
 

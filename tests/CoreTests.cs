@@ -25,15 +25,20 @@ public class CoreTests
         save.SaveProgress();
         save.AddSkip(5);
         save.MusicVolume = 0;
+        save.TotalSkipLevelUsed = 3;
+        save.AskForRating = true;
         save.save_on_android();
+        Play.Lines("click Like_btn");
 
-        Play.Lines("restart");
+        Play.Lines("restart", "click Like_btn");
 
         save = Singleton<SaveScore>.Instance;
         Assert.True(Play.Said("Save Exist"));
-        Assert.Equal(250, save.Money);
+        Assert.Equal(350, save.Money);
         Assert.Equal(2, save.LevelsUnlocked[0]);
         Assert.Equal(6, save.Bought_SkipLevel);
+        Assert.Equal(3, save.TotalSkipLevelUsed);
+        Assert.True(save.AskForRating);
         Assert.Equal(0, save.MusicVolume);
         Assert.Equal(0f, Singleton<AudioManager>.Instance.GetOrMakeSound(Build.MusicClip, AudioManager.TypeOfSound.Music).volume);
     }
@@ -57,7 +62,7 @@ public class CoreTests
     }
 
     [Fact]
-    public void AchievementsAreReportedOnceTheirConditionHoldsAndTheScoreIsSentOnce()
+    public void AchievementsAreReportedOnceTheirConditionHoldsAndTheScoreOnceItIsSet()
     {
         Play.FirstLaunch();
         GoogleScript google = GameObject.Find("GoogleGamesManager").GetComponent<GoogleScript>();
@@ -68,12 +73,13 @@ public class CoreTests
         save.FirstSpend = true;
         save.current_score = 700;
         save.SaveScores();
-        google.SendScore = true;
         google.CheckAchievements();
+        Assert.DoesNotContain(Social.Reported, line => line.StartsWith("score "));
+        google.SendScore = true;
         google.CheckAchievements();
 
         Assert.Contains("achievement " + GoogleScript.ACHIEVEMENT_FIRST_SPEND + " 100", Social.Reported);
-        Assert.Single(Social.Reported, line => line.StartsWith("score 700"));
+        Assert.Contains("score 700 to " + GoogleScript.LEADERBOARD_TOTAL_SCORE, Social.Reported);
         Assert.DoesNotContain(Social.Reported, line => line.Contains(GoogleScript.ACHIEVEMENT_SKIP_LEVEL));
     }
 

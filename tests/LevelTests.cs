@@ -166,9 +166,11 @@ public class LevelTests
         Assert.Equal(GameManager.GameState.INGAME_GAME_COMPLETE, Singleton<GameManager>.Instance.CurrentGameState);
         Assert.True(Play.Shown("GameCompleteScreen"));
         Assert.False(Play.Shown("LevelFinishScreen"));
-        Assert.Contains(Social.Reported, line => line.StartsWith("score ") && line.EndsWith(GoogleScript.LEADERBOARD_TOTAL_SCORE));
         Assert.Contains("achievement " + GoogleScript.ACHIEVEMENT_AREA_FINISHED + "1 100", Social.Reported);
-        Assert.False(GameObject.Find("GoogleGamesManager").GetComponent<GoogleScript>().SendScore);
+
+        Play.Lines("wait 3");
+        Assert.True(Save.LevelScores[0, 24] > 0);
+        Assert.Equal("score " + Save.LevelScores[0, 24] + " to " + GoogleScript.LEADERBOARD_TOTAL_SCORE, Social.Reported.FindLast(line => line.StartsWith("score ")));
     }
 
     [Fact]
