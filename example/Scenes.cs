@@ -286,7 +286,6 @@ public static class Scenes
         guiWheel.front = Add<GUITexture>(Obj("Front"));
         guiWheel.back = Add<GUITexture>(Obj("Back"));
         guiWheel.wheel = Add<GUITexture>(Obj("GuiWheelTexture"));
-        guiWheel.wheel.pixelInset = new Rect(20f, 20f, 320f, 320f);
 
         GameObject screens = Obj("GameScreens", root);
         LevelComplete complete = Add<LevelComplete>(screens);

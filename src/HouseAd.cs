@@ -42,6 +42,10 @@ public class HouseAd : MonoBehaviour
         WWW bannerurlreq = new WWW("http://ads.game-studio.example/md.request.php?s=YOUR_SITE_ID&o=YOUR_OWNER_ID&rt=android_app&u=Mozilla&o2=null&t=0&connection_type=null&listads=&c.mraid=1&sdk=banner&u_wv=MozillaAndroid");
         yield return bannerurlreq;
         string[] arr = bannerurlreq.text.Split(new string[] { "-vg-" }, System.StringSplitOptions.None);
+        if (!string.IsNullOrEmpty(bannerurlreq.error) || arr.Length < 3)
+        {
+            yield break;
+        }
         bannerurl = arr[1].ToString();
         WWW bannerimagereq = new WWW(arr[2].ToString());
         bannerimg = new Texture2D(banner_width, banner_height, TextureFormat.RGB24, false);

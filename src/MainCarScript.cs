@@ -85,7 +85,7 @@ public class MainCarScript : MonoBehaviour
 			if (this.theLevelManager != null)
 			{
 				gameObject = UtilityFunctions.SecureGameObjectFind("Arrow");
-				this.theLevelManager.SetDirectionalArrow(gameObject.GetComponent<DirectionalArrow>());
+				this.theLevelManager.SetDirectionalArrow(gameObject != null ? gameObject.GetComponent<DirectionalArrow>() : null);
 				// SetCarPosition needs theLevelManager, so it can only run inside this null check.
 				this.SetCarPosition();
 			}

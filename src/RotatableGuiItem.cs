@@ -22,6 +22,8 @@ public class RotatableGuiItem : MonoBehaviour
 
 	private float initialMouseAngle;
 
+	private int steeringFinger;
+
 	public float rotateAngle;
 
 	public float SrotateAngle;
@@ -77,8 +79,9 @@ public class RotatableGuiItem : MonoBehaviour
 				// on from where it is instead of jumping.
 				this.initialMouseAngle = Mathf.Atan2(vector3.y, vector3.x) - this.angle * 0.017453292f;
 				this.rotating = true;
+				this.steeringFinger = touch.fingerId;
 			}
-			else if (touch.phase == TouchPhase.Moved && this.rotating)
+			else if (touch.phase == TouchPhase.Moved && this.rotating && touch.fingerId == this.steeringFinger)
 			{
 				Vector2 vector2 = vector - this.pivot;
 				this.angle = (Mathf.Atan2(vector2.y, vector2.x) - this.initialMouseAngle) * 57.29578f;
@@ -91,7 +94,7 @@ public class RotatableGuiItem : MonoBehaviour
 					this.rotateAngle = this.jangle / 60f;
 				}
 			}
-			else if (touch.phase == TouchPhase.Ended && this.wheel.HitTest(touch.position))
+			else if (touch.phase == TouchPhase.Ended && this.rotating && touch.fingerId == this.steeringFinger)
 			{
 				this.rotating = false;
 				this.angle = 0f;

@@ -102,13 +102,17 @@ public static class Analytics
 
 /// <summary>
 /// The house-ad server: answers a banner request with "id-vg-click url-vg-image url", the image
-/// with a blank placeholder, and "click url&amp;givelink=1" with the advertised link.
+/// with a blank placeholder, and "click url&amp;givelink=1" with the advertised link; unreached
+/// while the device is offline, and for a malformed address.
 /// </summary>
 public static class HouseAdServer
 {
+    public static bool Offline;
+
     public static string Answer(string url)
     {
-        Uri uri = new Uri(url);
+        Uri uri;
+        if (Offline || !Uri.TryCreate(url, UriKind.Absolute, out uri)) return null;
         string server = uri.Scheme + "://" + uri.Authority;
         if (uri.AbsolutePath.EndsWith("md.request.php")) return "7-vg-" + server + "/click.php?ad=7-vg-" + server + "/banner7.png";
         if (uri.AbsolutePath.EndsWith("click.php") && uri.Query.Contains("&givelink=1")) return server + "/games/parking?ad=7";

@@ -41,6 +41,13 @@ public class LevelTests
         Assert.Equal(Vector3.zero, Play.Car.rigidbody.velocity);
         Assert.False(Play.Car.GetComponent<CarUserControl>().enabled);
         Assert.True(Play.Said("ad: AppLovin interstitial shown"));
+
+        Application.LoadLevel(Constants.GAME_LEVEL_2_SCENE_NUMBER);
+        Host.Frames(1);
+        Object.DestroyImmediate(GameObject.Find("Arrow"));
+        Play.Lines("wait 0.6");
+        Assert.Equal(Play.Manager.GetLevel().GetParkingSpotGameObject(0).transform.position, Play.Car.transform.position);
+        Assert.False(Save.Pause);
     }
 
     [Fact]
@@ -128,10 +135,13 @@ public class LevelTests
     public void AFailedLevelShowsThePenaltyAndSkipsWithASkipOrOffersFiveMore()
     {
         Play.FirstLaunch();
+        HouseAdServer.Offline = true;
         Play.Level(0, 1);
         Play.ParkIn(1);
         Host.MoveCar(Obstacle(1).position, 0f);
-        Play.Lines("wait 2.6");
+        Play.Lines("wait 2.6", "click HouseAds");
+        Assert.Null(GameObject.Find("HouseAds").GetComponent<UITexture>());
+        Assert.Empty(Application.OpenedURLs);
         Assert.Equal("500", Play.Label("SC_GameScore"));
         Assert.Equal("-90%", Play.Label("SC_Crash"));
         Assert.Equal("50", Play.Label("SC_Total"));
@@ -233,11 +243,18 @@ public class LevelTests
         Play.Lines("drag 180 300");
         Assert.Equal(-0.75f, wheel.rotateAngle, 3);
 
+        Input.touches = new[] { Input.touches[0], new Touch { fingerId = 1, position = new Vector2(1000f, 300f), phase = TouchPhase.Moved } };
+        Play.Lines("wait 0.02");
+        Assert.Equal(-0.75f, wheel.rotateAngle, 3);
+
         Play.Lines("drag 280 280", "up", "wait 0.02");
         Assert.Equal(0f, wheel.rotateAngle);
         Assert.Equal(-0.375f, wheel.SrotateAngle, 3);
         Play.Lines("wait 0.1");
         Assert.Equal(0f, wheel.SrotateAngle);
+
+        Play.Lines("down 300 180", "drag 500 280", "up");
+        Assert.Equal(0f, wheel.rotateAngle);
     }
 
     [Fact]

@@ -18,6 +18,7 @@ public static class Play
         Application.OpenedURLs.Clear();
         Social.Reported.Clear();
         AppLovin.HasFill = true;
+        HouseAdServer.Offline = false;
         Host.Start();
         Host.Frames(2);
     }

@@ -65,14 +65,6 @@ namespace UnityEngine
 
     public class GUITexture : Behaviour
     {
-        public Rect pixelInset;
-
-        /// <summary>Whether the screen point is inside the element (its viewport position plus pixelInset).</summary>
-        public bool HitTest(Vector3 screenPosition)
-        {
-            Vector3 p = transform.position;
-            return new Rect(p.x * Screen.width + pixelInset.x, p.y * Screen.height + pixelInset.y, pixelInset.width, pixelInset.height).Contains(screenPosition);
-        }
     }
 
     /// <summary>Immediate-mode GUI: what is drawn in a frame is kept, with its matrix.</summary>

@@ -23,6 +23,7 @@ namespace UnityEngine
     {
         public Vector2 position;
         public TouchPhase phase;
+        public int fingerId;
     }
 
     /// <summary>The input that the host feeds before each frame; presses last one frame.</summary>
