@@ -183,7 +183,7 @@ public class CustomizeMenu : MonoBehaviour
 		{
 			if (Singleton<CustomizationManager>.Instance.CustomLicensePlate)
 			{
-				PlateUnlock.SetActive(false);			
+				PlateLock.SetActive(false);			
 				LicensePlateInput.enabled = true;				
 			}
 			else
@@ -496,8 +496,8 @@ public class CustomizeMenu : MonoBehaviour
 						if (hit.transform.name == "Rate_Yes")
 						{
 							Singleton<AudioManager>.Instance.PlayClickSound();
-							// Each rating answer acts only when the flag is in the state that
-							// answer changes. Otherwise the prompt stays open.
+							// Each rating answer acts only while rating is asked. Otherwise the
+							// prompt stays open.
 							if (Singleton<SaveScore>.Instance.AskForRating)
 							{
 								Singleton<SaveScore>.Instance.AskForRating = false;
@@ -508,7 +508,7 @@ public class CustomizeMenu : MonoBehaviour
 						if (hit.transform.name == "Rate_Later")
 						{
 							Singleton<AudioManager>.Instance.PlayClickSound();
-							if (!Singleton<SaveScore>.Instance.AskForRating)
+							if (Singleton<SaveScore>.Instance.AskForRating)
 							{
 								Singleton<SaveScore>.Instance.AskForRating = true;
 								RGO.SetActive(false);

@@ -115,8 +115,11 @@ public class GarageTests
         Play.Lines("wait 0.1");
         Assert.True(Play.Shown("RateGame"));
         Play.Lines("click Rate_Later");
-        Assert.True(Play.Shown("RateGame"));
-        Play.Lines("click Rate_Yes");
+        Assert.False(Play.Shown("RateGame"));
+        Assert.True(Singleton<SaveScore>.Instance.AskForRating);
+
+        Play.GoTo(Constants.CUSTOMIZE_MENU_SCENE_NUMBER);
+        Play.Lines("wait 0.1", "click Rate_Yes");
         Assert.False(Play.Shown("RateGame"));
         Assert.False(Singleton<SaveScore>.Instance.AskForRating);
         Assert.Contains("market://details?id=com.example.trailerparking", Application.OpenedURLs);
