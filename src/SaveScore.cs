@@ -194,7 +194,9 @@ public class SaveScore : Singleton<SaveScore>
 
         this.current_lvl++;
         // PlayArea must be 0 or 1, because there is no bounds check here.
-        this.levelsUnlocked[this.PlayArea]++; // unlock next level
+        if (this.current_lvl > this.levelsUnlocked[this.PlayArea]) {
+            this.levelsUnlocked[this.PlayArea]++; // unlock next level
+        }
 
         save_on_android ();
     }
