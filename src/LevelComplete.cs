@@ -408,12 +408,12 @@ public class LevelComplete : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only acts when at least one skip is owned. SkippingLevel runs before the current scene is
-	/// reloaded.
+	/// Only acts when at least one skip is owned, and not on level 25, the last level. SkippingLevel
+	/// runs before the current scene is reloaded.
 	/// </summary>
 	public void SkipLevel()
 	{
-		if (Singleton<SaveScore>.Instance.Bought_SkipLevel >= 1)
+		if (Singleton<SaveScore>.Instance.Bought_SkipLevel >= 1 && Singleton<SaveScore>.Instance.current_lvl < 25)
 		{
 			Singleton<SaveScore>.Instance.SkippingLevel();
 			Singleton<SaveScore>.Instance.NextScene = Singleton<SaveScore>.Instance.CurrentScene;

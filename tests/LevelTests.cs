@@ -162,6 +162,14 @@ public class LevelTests
         Play.Lines("click AYS_Yes");
         Assert.True(Play.Said("purchase asked: pack_8, answered unpaid"));
         Assert.Equal(2, Save.current_lvl);
+
+        Save.AddSkip(1);
+        Save.LevelsUnlocked[0] = 25;
+        Play.Level(0, 25);
+        Host.MoveCar(Obstacle(25).position, 0f);
+        Play.Lines("wait 2.6", "click Skip_btn", "click AYS_Yes", "wait 2.5");
+        Assert.Equal(25, Save.current_lvl);
+        Assert.Equal(1, Save.Bought_SkipLevel);
     }
 
     [Fact]
