@@ -192,11 +192,8 @@ public class SaveScore : Singleton<SaveScore>
         Bought_SkipLevel--;
         TotalSkipLevelUsed++;
 
+        SaveProgress();
         this.current_lvl++;
-        // PlayArea must be 0 or 1, because there is no bounds check here.
-        if (this.current_lvl > this.levelsUnlocked[this.PlayArea]) {
-            this.levelsUnlocked[this.PlayArea]++; // unlock next level
-        }
 
         save_on_android ();
     }
