@@ -166,10 +166,10 @@ public class LevelComplete : MonoBehaviour
 							Singleton<AudioManager>.Instance.PlayClickSound();
 							this.SkipButtonPressed = false;
 							this.AYS.SetActive(false);
-							GameObject gameObject = GameObject.Find("GoogleGamesManager");
-							if (gameObject != null)
+							GameObject googleGamesManager = GameObject.Find("GoogleGamesManager");
+							if (googleGamesManager != null)
 							{
-								gameObject.GetComponent<GoogleScript>().CheckAchievements();
+								googleGamesManager.GetComponent<GoogleScript>().CheckAchievements();
 							}
 							this.SkipLevel();
 						}
@@ -282,11 +282,11 @@ public class LevelComplete : MonoBehaviour
 			// 2 the stars or crash penalty, step 3 the total. Setting the count to 5 unlocks taps.
 			if (Singleton<SaveScore>.Instance.level_comp || Singleton<SaveScore>.Instance.level_failed)
 			{
-				GameObject gameObject = GameObject.Find("SC_Star");
-				GameObject gameObject2 = GameObject.Find("SC_Crash");
-				if (this.SC_Count == 0 && gameObject != null)
+				GameObject starLabel = GameObject.Find("SC_Star");
+				GameObject crashLabel = GameObject.Find("SC_Crash");
+				if (this.SC_Count == 0 && starLabel != null)
 				{
-					gameObject.GetComponent<UILabel>().text = "0/" + Singleton<SaveScore>.Instance.TotalStars;
+					starLabel.GetComponent<UILabel>().text = "0/" + Singleton<SaveScore>.Instance.TotalStars;
 				}
 				this.SC_Timer += Time.deltaTime;
 				if (this.SC_Timer > 0.5f)
@@ -296,17 +296,17 @@ public class LevelComplete : MonoBehaviour
 					if (this.SC_Count == 1)
 					{
 						Singleton<AudioManager>.Instance.PlayPopSound();
-						GameObject gameObject3 = GameObject.Find("SC_GameScore");
+						GameObject gameScoreLabel = GameObject.Find("SC_GameScore");
 						if (Singleton<SaveScore>.Instance.level_comp)
 						{
 							// The stored score already includes the star bonus of 10% per star, so
 							// dividing by (1 + 0.1 × stars) recovers the base. For example, 1300
 							// with 3 stars shows 1000.
-							gameObject3.GetComponent<UILabel>().text = Mathf.CeilToInt((float)((double)Singleton<SaveScore>.Instance.current_score / (1.0 + 0.1 * (double)((float)Singleton<SaveScore>.Instance.StarsCollected)))).ToString();
+							gameScoreLabel.GetComponent<UILabel>().text = Mathf.CeilToInt((float)(Singleton<SaveScore>.Instance.current_score / (1.0 + 0.1 * Singleton<SaveScore>.Instance.StarsCollected))).ToString();
 						}
 						else
 						{
-							gameObject3.GetComponent<UILabel>().text = Singleton<SaveScore>.Instance.current_score.ToString();
+							gameScoreLabel.GetComponent<UILabel>().text = Singleton<SaveScore>.Instance.current_score.ToString();
 						}
 					}
 					else if (this.SC_Count == 2)
@@ -316,39 +316,39 @@ public class LevelComplete : MonoBehaviour
 						{
 							if (Singleton<SaveScore>.Instance.StarsCollected > 0)
 							{
-								if (gameObject != null)
+								if (starLabel != null)
 								{
-									gameObject.GetComponent<UILabel>().text = string.Empty + Singleton<SaveScore>.Instance.StarsCollected + "/" + Singleton<SaveScore>.Instance.TotalStars + " +" + Singleton<SaveScore>.Instance.StarsCollected * 10 + "%";
+									starLabel.GetComponent<UILabel>().text = Singleton<SaveScore>.Instance.StarsCollected + "/" + Singleton<SaveScore>.Instance.TotalStars + " +" + Singleton<SaveScore>.Instance.StarsCollected * 10 + "%";
 								}
 							}
-							else if (gameObject != null)
+							else if (starLabel != null)
 							{
-								gameObject.GetComponent<UILabel>().text = string.Empty + Singleton<SaveScore>.Instance.StarsCollected + "/" + Singleton<SaveScore>.Instance.TotalStars;
+								starLabel.GetComponent<UILabel>().text = Singleton<SaveScore>.Instance.StarsCollected + "/" + Singleton<SaveScore>.Instance.TotalStars;
 							}
 						}
 						else if (Singleton<SaveScore>.Instance.level_failed)
 						{
 							// On a fail, step 2 shows the penalty, and step 3 shows the total as
 							// the score × 0.1, rounded down. A score of 1234 gives 123.
-							gameObject2.GetComponent<UILabel>().text = "-90%";
+							crashLabel.GetComponent<UILabel>().text = "-90%";
 						}
 					}
 					else if (this.SC_Count == 3)
 					{
 						Singleton<AudioManager>.Instance.PlayPopSound();
-						GameObject gameObject4 = GameObject.Find("SC_Total");
+						GameObject totalLabel = GameObject.Find("SC_Total");
 						if (Singleton<SaveScore>.Instance.level_comp)
 						{
-							gameObject4.GetComponent<UILabel>().text = Singleton<SaveScore>.Instance.current_score.ToString();
+							totalLabel.GetComponent<UILabel>().text = Singleton<SaveScore>.Instance.current_score.ToString();
 							// Scores are saved and achievements checked only on the completed
 							// path, and only once, because SC_Count then jumps to 5.
 							if (Singleton<SaveScore>.Instance.level_comp)
 							{
 								Singleton<SaveScore>.Instance.SaveScores();
-								GameObject gameObject5 = GameObject.Find("GoogleGamesManager");
-								if (gameObject5 != null)
+								GameObject googleGamesManager = GameObject.Find("GoogleGamesManager");
+								if (googleGamesManager != null)
 								{
-									gameObject5.GetComponent<GoogleScript>().CheckAchievements();
+									googleGamesManager.GetComponent<GoogleScript>().CheckAchievements();
 								}
 							}
 							this.SC_Count = 5;
@@ -361,7 +361,7 @@ public class LevelComplete : MonoBehaviour
 						{
 							// On the failed path SC_Count goes on to 4, then 5, half a second
 							// apart, before taps are allowed.
-							gameObject4.GetComponent<UILabel>().text = Mathf.FloorToInt((float)Singleton<SaveScore>.Instance.current_score * 0.1f).ToString();
+							totalLabel.GetComponent<UILabel>().text = Mathf.FloorToInt(Singleton<SaveScore>.Instance.current_score * 0.1f).ToString();
 						}
 					}
 					if (this.SC_Count == 5)
@@ -382,25 +382,25 @@ public class LevelComplete : MonoBehaviour
 	/// </summary>
 	public void ResetText()
 	{
-		GameObject gameObject = GameObject.Find("SC_Flashback");
-		GameObject gameObject2 = GameObject.Find("SC_GameScore");
-		GameObject gameObject3 = GameObject.Find("SC_Star");
-		GameObject gameObject4 = GameObject.Find("SC_Total");
-		if (gameObject != null)
+		GameObject flashbackLabel = GameObject.Find("SC_Flashback");
+		GameObject gameScoreLabel = GameObject.Find("SC_GameScore");
+		GameObject starLabel = GameObject.Find("SC_Star");
+		GameObject totalLabel = GameObject.Find("SC_Total");
+		if (flashbackLabel != null)
 		{
-			gameObject.GetComponent<UILabel>().text = "No";
+			flashbackLabel.GetComponent<UILabel>().text = "No";
 		}
-		if (gameObject2 != null)
+		if (gameScoreLabel != null)
 		{
-			gameObject2.GetComponent<UILabel>().text = "0";
+			gameScoreLabel.GetComponent<UILabel>().text = "0";
 		}
-		if (gameObject3 != null)
+		if (starLabel != null)
 		{
-			gameObject3.GetComponent<UILabel>().text = "0/0";
+			starLabel.GetComponent<UILabel>().text = "0/0";
 		}
-		if (gameObject4 != null)
+		if (totalLabel != null)
 		{
-			gameObject4.GetComponent<UILabel>().text = "0";
+			totalLabel.GetComponent<UILabel>().text = "0";
 		}
 		this.SC_Timer = 0f;
 		this.SC_Count = 0;
@@ -427,8 +427,8 @@ public class LevelComplete : MonoBehaviour
 		{
 			this.LevelFailedScreen.SetActive(true);
 			Singleton<SaveScore>.Instance.SetPopUp(SaveScore.PopUpState.ShowingPopUp);
-			GameObject gameObject = GameObject.Find("HouseAds");
-			gameObject.GetComponent<HouseAd>().StartAds();
+			GameObject houseAds = GameObject.Find("HouseAds");
+			houseAds.GetComponent<HouseAd>().StartAds();
 		}
 		if (Singleton<SaveScore>.Instance.level_comp)
 		{
@@ -438,19 +438,19 @@ public class LevelComplete : MonoBehaviour
 			if (Singleton<SaveScore>.Instance.current_lvl == 25)
 			{
 				this.GameCompleteScreen.SetActive(true);
-				GameObject gameObject2 = GameObject.Find("GoogleGamesManager");
-				if (gameObject2 != null)
+				GameObject googleGamesManager = GameObject.Find("GoogleGamesManager");
+				if (googleGamesManager != null)
 				{
-					gameObject2.GetComponent<GoogleScript>().SendScore = true;
-					gameObject2.GetComponent<GoogleScript>().CheckAchievements();
+					googleGamesManager.GetComponent<GoogleScript>().SendScore = true;
+					googleGamesManager.GetComponent<GoogleScript>().CheckAchievements();
 				}
 			}
 			else
 			{
 				this.LevelFinishScreen.SetActive(true);
 			}
-			GameObject gameObject3 = GameObject.Find("HouseAds");
-			gameObject3.GetComponent<HouseAd>().StartAds();
+			GameObject houseAds = GameObject.Find("HouseAds");
+			houseAds.GetComponent<HouseAd>().StartAds();
 		}
 	}
 
@@ -465,10 +465,10 @@ public class LevelComplete : MonoBehaviour
 			Singleton<MainManager>.Instance.TheSuperSonicBehaviour.ShowRewardedVideo();
 			if (this.myBaseParkingLevelManager == null)
 			{
-				GameObject gameObject = GameObject.Find("LevelManager");
-				if (gameObject != null)
+				GameObject levelManager = GameObject.Find("LevelManager");
+				if (levelManager != null)
 				{
-					this.myBaseParkingLevelManager = gameObject.GetComponent<BaseParkingLevelManager>();
+					this.myBaseParkingLevelManager = levelManager.GetComponent<BaseParkingLevelManager>();
 				}
 			}
 			if (this.myBaseParkingLevelManager != null)
