@@ -51,9 +51,9 @@ public class RotatableGuiItem : MonoBehaviour
 	{
 		// The wheel is a quarter of the screen width, square, and sits 20 px in from the
 		// bottom-left corner. On a 1280×720 screen it is 320 px, centred at (180, 540).
-		this.size.x = (float)(Screen.width / 4);
+		this.size.x = Screen.width / 4;
 		this.size.y = this.size.x;
-		this.pos = new Vector2(this.size.x / 2f + 20f, (float)Screen.height - this.size.y / 2f - 20f);
+		this.pos = new Vector2(this.size.x / 2f + 20f, Screen.height - this.size.y / 2f - 20f);
 		this.rect = new Rect(this.pos.x - this.size.x * 0.5f, this.pos.y - this.size.y * 0.5f, this.size.x, this.size.y);
 		this.pivot = new Vector2(this.rect.xMin + this.rect.width * 0.5f, this.rect.yMin + this.rect.height * 0.5f);
 	}
@@ -66,25 +66,24 @@ public class RotatableGuiItem : MonoBehaviour
 		}
 		foreach (Touch touch in Input.touches)
 		{
-			float touchCount = (float)Input.touchCount;
-			this.steertouch = touchCount;
-			Vector2 vector = new Vector2(touch.position.x, touch.position.y);
+			this.steertouch = Input.touchCount;
+			Vector2 touchPosition = touch.position;
 			// Touch y starts at the bottom but GUI y starts at the top, so it is flipped before
 			// testing against rect.
-			vector.y = (float)Screen.height - vector.y;
-			if (touch.phase == TouchPhase.Began && this.rect.Contains(vector))
+			touchPosition.y = Screen.height - touchPosition.y;
+			if (touch.phase == TouchPhase.Began && this.rect.Contains(touchPosition))
 			{
-				Vector2 vector3 = vector - this.pivot;
+				Vector2 fromPivot = touchPosition - this.pivot;
 				// Taking away the current angle when the touch begins lets a regrabbed wheel carry
 				// on from where it is instead of jumping.
-				this.initialMouseAngle = Mathf.Atan2(vector3.y, vector3.x) - this.angle * 0.017453292f;
+				this.initialMouseAngle = Mathf.Atan2(fromPivot.y, fromPivot.x) - this.angle * Mathf.Deg2Rad;
 				this.rotating = true;
 				this.steeringFinger = touch.fingerId;
 			}
 			else if (touch.phase == TouchPhase.Moved && this.rotating && touch.fingerId == this.steeringFinger)
 			{
-				Vector2 vector2 = vector - this.pivot;
-				this.angle = (Mathf.Atan2(vector2.y, vector2.x) - this.initialMouseAngle) * 57.29578f;
+				Vector2 fromPivot = touchPosition - this.pivot;
+				this.angle = (Mathf.Atan2(fromPivot.y, fromPivot.x) - this.initialMouseAngle) * Mathf.Rad2Deg;
 				this.SrotateAngle = this.angle / 60f;
 				// Steering only follows the touch while the angle stays within ±60°. Beyond that,
 				// jangle and rotateAngle keep their last value.
@@ -116,11 +115,11 @@ public class RotatableGuiItem : MonoBehaviour
 	{
 		if (!this.rotating)
 		{
-			if ((double)this.SrotateAngle < -0.2)
+			if (this.SrotateAngle < -0.2)
 			{
 				this.SrotateAngle -= this.SrotateAngle / 2f;
 			}
-			else if ((double)this.SrotateAngle > 0.2)
+			else if (this.SrotateAngle > 0.2)
 			{
 				this.SrotateAngle -= this.SrotateAngle / 2f;
 			}
