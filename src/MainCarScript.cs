@@ -61,10 +61,10 @@ public class MainCarScript : MonoBehaviour
 		this.myCar = Singleton<CustomizationManager>.Instance.InstantiateCar();
 		this.carRigidBody = UtilityFunctions.GetSafeComponent<Rigidbody>(this.myCar);
 		this.carJoint = UtilityFunctions.SecureTransformFind("Joint", this.myCar.transform);
-		GameObject gameObject = UtilityFunctions.SecureGameObjectFind("UI Root");
-		if (gameObject != null)
+		GameObject found = UtilityFunctions.SecureGameObjectFind("UI Root");
+		if (found != null)
 		{
-			this.myCameraScript = gameObject.GetComponent<HUD_CameraScript>();
+			this.myCameraScript = found.GetComponent<HUD_CameraScript>();
 			if (this.myCameraScript == null)
 			{
 				Debug.LogError("No Hud CameraScript was found.");
@@ -78,14 +78,14 @@ public class MainCarScript : MonoBehaviour
 			}
 		}
 		this.transform.Find("Car Camera Rig1").GetComponent<ProtectCameraFromWallClip>().originalDist = 15f;
-		gameObject = UtilityFunctions.SecureGameObjectFind("LevelManager");
-		if (gameObject != null)
+		found = UtilityFunctions.SecureGameObjectFind("LevelManager");
+		if (found != null)
 		{
-			this.theLevelManager = gameObject.GetComponent<BaseParkingLevelManager>();
+			this.theLevelManager = found.GetComponent<BaseParkingLevelManager>();
 			if (this.theLevelManager != null)
 			{
-				gameObject = UtilityFunctions.SecureGameObjectFind("Arrow");
-				this.theLevelManager.SetDirectionalArrow(gameObject != null ? gameObject.GetComponent<DirectionalArrow>() : null);
+				found = UtilityFunctions.SecureGameObjectFind("Arrow");
+				this.theLevelManager.SetDirectionalArrow(found != null ? found.GetComponent<DirectionalArrow>() : null);
 				// SetCarPosition needs theLevelManager, so it can only run inside this null check.
 				this.SetCarPosition();
 			}
@@ -100,10 +100,10 @@ public class MainCarScript : MonoBehaviour
 	/// </summary>
 	public void CarFunction(bool SET)
 	{
-		GameObject gameObject = UtilityFunctions.SecureGameObjectFind("Arrow");
-		if (gameObject != null)
+		GameObject arrow = UtilityFunctions.SecureGameObjectFind("Arrow");
+		if (arrow != null)
 		{
-			gameObject.renderer.enabled = true;
+			arrow.renderer.enabled = true;
 		}
 		this.MyCar.GetComponent<CarController>().enabled = SET;
 		this.MyCar.GetComponent<CarUserControl>().enabled = SET;
@@ -116,14 +116,13 @@ public class MainCarScript : MonoBehaviour
 	{
 		this.transform.Find("Car Camera Rig1").GetComponent<ProtectCameraFromWallClip>().originalDist = 15f;
 		this.transform.Find("Car Camera Rig1").GetComponent<AutoCam>().SetTarget(this.MyCar.transform);
-		HUD_CameraScript.GoToWatchSide goToWatchSide = direction;
-		if (goToWatchSide != HUD_CameraScript.GoToWatchSide.Start)
+		if (direction != HUD_CameraScript.GoToWatchSide.Start)
 		{
 			this.myCameraScript.GoToWatch = direction;
 		}
 		else
 		{
-			this.myCameraScript.GoToWatch = (this.myCameraScript.GoToWatch = direction);
+			this.myCameraScript.GoToWatch = direction;
 			this.transform.Find("Car Camera Rig1").transform.Find("Pivot").transform.Find("Pivot").transform.localEulerAngles = this.myCameraScript.StartCamPosition;
 		}
 	}
