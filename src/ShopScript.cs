@@ -9,7 +9,7 @@ using UnityEngine;
 public class ShopScript : MonoBehaviour {
 	
 	public GameObject SLA;
-	private GameObject ll;
+	private GameObject moneyLabel;
 	public AudioClip ClickSound;
 	public AudioClip BuySound;
 	public AudioClip TransitionSound;
@@ -39,8 +39,8 @@ public class ShopScript : MonoBehaviour {
 		// Both sources are created once here, so Update can play clicks without allocating.
 		ClickSoundSource = SetUpEngineAudioSource(ClickSound,0.5f);
 		BuySoundSource = SetUpEngineAudioSource(BuySound,0.5f);
-		ll = GameObject.Find("MoneyLabel");
-		ll.GetComponent<UILabel>().text = Singleton<SaveScore>.Instance.Money.ToString();
+		moneyLabel = GameObject.Find("MoneyLabel");
+		moneyLabel.GetComponent<UILabel>().text = Singleton<SaveScore>.Instance.Money.ToString();
 		
 	}
 	
@@ -52,8 +52,8 @@ public class ShopScript : MonoBehaviour {
 			ClickSoundSource.PlayOneShot(ClickSound);
 			Singleton<SaveScore>.Instance.NextScene = Constants.MENU_SCREEN_SCENE_NUMBER;
 			LoadingScreen.TheLoadingScreen.CloseForLoadingNewScene();
-			ll = GameObject.Find("MoneyLabel");
-			ll.GetComponent<UILabel>().text = Singleton<SaveScore>.Instance.Money.ToString();
+			moneyLabel = GameObject.Find("MoneyLabel");
+			moneyLabel.GetComponent<UILabel>().text = Singleton<SaveScore>.Instance.Money.ToString();
 
 			
 		}

@@ -23,8 +23,8 @@ public class menu_script : MonoBehaviour {
 		QuitMenu.SetActive(false);
 		
 		
-		GameObject ll = GameObject.Find("MoneyLabel");
-		ll.GetComponent<UILabel>().text = Singleton<SaveScore>.Instance.Money.ToString();
+		GameObject moneyLabel = GameObject.Find("MoneyLabel");
+		moneyLabel.GetComponent<UILabel>().text = Singleton<SaveScore>.Instance.Money.ToString();
 		// FirstLogin is hidden when login was stored as 1 or Google services are enabled by
 		// constant. It may be absent from the scene, hence the null check.
 		if(PlayerPrefs.GetInt("LoginGooglePlus") == 1 || Constants.USE_GOOGLE_SERVICES)
@@ -112,11 +112,10 @@ public class menu_script : MonoBehaviour {
 					if(!SettingsMenu.activeSelf)
 					{
 						SettingsMenu.SetActive(true);
-						GameObject temp;
 						// The money label is refreshed each time the panel opens, so it matches
 						// the current balance.
-						temp = GameObject.Find("MoneyLabel");
-						temp.GetComponent<UILabel>().text = Singleton<SaveScore>.Instance.Money.ToString();
+						GameObject moneyLabel = GameObject.Find("MoneyLabel");
+						moneyLabel.GetComponent<UILabel>().text = Singleton<SaveScore>.Instance.Money.ToString();
 	
 					}
 					else
