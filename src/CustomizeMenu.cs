@@ -428,8 +428,7 @@ public class CustomizeMenu : MonoBehaviour
 					// a hit can both switch panel and select.
 					for (int i = 0, actualSelectedItem = currentLocation; i < icons.Length; i++, actualSelectedItem++)
 					{
-						GameObject temp = icons[i];
-						if (temp.name == hit.transform.name)
+						if (icons[i].name == hit.transform.name)
 						{
 							switch (currentMenuState)
 							{
@@ -575,7 +574,7 @@ public class CustomizeMenu : MonoBehaviour
 
             // Easing stops once every axis is within 10 degrees, so the camera rests short of the
             // exact target angle.
-            if (UtilityFunctions.RoughlyEqualRotations(CustomCam.transform.localEulerAngles, (Vector3)PosEditCar, 10f, true, true, true))
+            if (UtilityFunctions.RoughlyEqualRotations(CustomCam.transform.localEulerAngles, PosEditCar, 10f, true, true, true))
             {
                 EditCar = false;
             }
@@ -596,7 +595,7 @@ public class CustomizeMenu : MonoBehaviour
                                                                Mathf.LerpAngle(CustomCam.transform.localEulerAngles.z, PosEditPaint.z, CamSpeed));
             CamChild.transform.localPosition = new Vector3(0, 0, Mathf.Lerp(CamChild.transform.localPosition.z, PosEditPaint.w, CamSpeed));
 
-            if (UtilityFunctions.RoughlyEqualRotations(CustomCam.transform.localEulerAngles, (Vector3)PosEditPaint, 10f, true, true, true))
+            if (UtilityFunctions.RoughlyEqualRotations(CustomCam.transform.localEulerAngles, PosEditPaint, 10f, true, true, true))
             {
                 EditPaint = false;
             }
@@ -614,7 +613,7 @@ public class CustomizeMenu : MonoBehaviour
                                                                Mathf.LerpAngle(CustomCam.transform.localEulerAngles.z, PosEditWheels.z, CamSpeed));
             CamChild.transform.localPosition = new Vector3(0, 0, Mathf.Lerp(CamChild.transform.localPosition.z, PosEditWheels.w, CamSpeed));
 
-            if (UtilityFunctions.RoughlyEqualRotations(CustomCam.transform.localEulerAngles, (Vector3)PosEditWheels, 10f, true, true, true))
+            if (UtilityFunctions.RoughlyEqualRotations(CustomCam.transform.localEulerAngles, PosEditWheels, 10f, true, true, true))
             {
                 EditWheels = false;
             }
@@ -632,7 +631,7 @@ public class CustomizeMenu : MonoBehaviour
                                                                Mathf.LerpAngle(CustomCam.transform.localEulerAngles.z, PosEditGlass.z, CamSpeed));
             CamChild.transform.localPosition = new Vector3(0, 0, Mathf.Lerp(CamChild.transform.localPosition.z, PosEditGlass.w, CamSpeed));
             
-            if (UtilityFunctions.RoughlyEqualRotations(CustomCam.transform.localEulerAngles, (Vector3)PosEditGlass, 10f, true, true, true))
+            if (UtilityFunctions.RoughlyEqualRotations(CustomCam.transform.localEulerAngles, PosEditGlass, 10f, true, true, true))
             {
                 EditGlass = false;
             }
@@ -650,7 +649,7 @@ public class CustomizeMenu : MonoBehaviour
                                                                Mathf.LerpAngle(CustomCam.transform.localEulerAngles.z, PosEditLicensePlate.z, CamSpeed));
             CamChild.transform.localPosition = new Vector3(0, 0, Mathf.Lerp(CamChild.transform.localPosition.z, PosEditLicensePlate.w, CamSpeed));
 
-            if (UtilityFunctions.RoughlyEqualRotations(CustomCam.transform.localEulerAngles, (Vector3)PosEditLicensePlate, 10f, true, true, true))
+            if (UtilityFunctions.RoughlyEqualRotations(CustomCam.transform.localEulerAngles, PosEditLicensePlate, 10f, true, true, true))
             {
                 EditLicensePlate = false;
             }

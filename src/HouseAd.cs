@@ -46,8 +46,8 @@ public class HouseAd : MonoBehaviour
         {
             yield break;
         }
-        bannerurl = arr[1].ToString();
-        WWW bannerimagereq = new WWW(arr[2].ToString());
+        bannerurl = arr[1];
+        WWW bannerimagereq = new WWW(arr[2]);
         bannerimg = new Texture2D(banner_width, banner_height, TextureFormat.RGB24, false);
         yield return bannerimagereq;
         bannerimagereq.LoadImageIntoTexture(bannerimg);

@@ -102,15 +102,13 @@ public class LevelSelection : MonoBehaviour
 	//---------------------------------------functions-----------------------------------------------
 	private void ShowArea(int area)
 	{
-		int a = area;
-		
 		// Only areas 0 and 1 are applied. Any other value leaves PlayArea and the buttons as they
 		// were.
-		if(a < 2 && a >= 0)
+		if(area < 2 && area >= 0)
 		{
 			Singleton<SaveScore>.Instance.PlayArea = area;
 			
-			detect_level(a);
+			detect_level(area);
 		}
 	}
 	

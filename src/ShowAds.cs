@@ -3,7 +3,7 @@ using UnityEngine;
 public class ShowAds : MonoBehaviour {
 
 
-    int tim = 0;
+    int framesWaited = 0;
     bool StartAds = false;
     // Use this for initialization
     void Start()
@@ -18,10 +18,10 @@ public class ShowAds : MonoBehaviour {
     {
         if (StartAds)
         {
-            tim++;
-            if (tim == 10)
+            framesWaited++;
+            if (framesWaited == 10)
             {
-                tim = 0;
+                framesWaited = 0;
                 StartAds = false;
                 if (PlayerPrefs.GetInt("DisableAds") != 1)
                 {
