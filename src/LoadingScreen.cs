@@ -308,7 +308,7 @@ public class LoadingScreen : MonoBehaviour
 			//Nothing worked out to go to, we just use the first level to start with.
 			else
 			{
-				sceneToChangeTo = 0;
+				sceneToChangeTo = Constants.BOOT_SCENE_NUMBER;
 			}
 		}
         
