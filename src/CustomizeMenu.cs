@@ -199,11 +199,11 @@ public class CustomizeMenu : MonoBehaviour
 		if (Input.GetKeyDown(KeyCode.Escape))
 			PressEscape();
 
-		Camera MainCamera = GameObject.Find("UICamera").camera;
+		Camera uiCamera = GameObject.Find("UICamera").camera;
 		RaycastHit hit;
 		// Clicks are found by raycasting from the UI camera and matching the hit object's name, so
 		// renaming a button in the scene silently disconnects it here.
-		Ray ray = MainCamera.ScreenPointToRay(Input.mousePosition);
+		Ray ray = uiCamera.ScreenPointToRay(Input.mousePosition);
 		
 		if (Input.GetMouseButtonDown(0))
 		{

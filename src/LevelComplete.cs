@@ -129,9 +129,9 @@ public class LevelComplete : MonoBehaviour
 		// the score animation instead.
 		if (this.CanClick)
 		{
-			Camera camera = GameObject.Find("UICamera").camera;
+			Camera uiCamera = GameObject.Find("UICamera").camera;
 			RaycastHit raycastHit;
-			Ray ray = camera.ScreenPointToRay(Input.mousePosition);
+			Ray ray = uiCamera.ScreenPointToRay(Input.mousePosition);
 			// Taps are matched by the name of the hit transform, so renaming a button object in
 			// the scene silently disconnects it.
 			if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out raycastHit))
